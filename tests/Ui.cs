@@ -106,10 +106,15 @@ namespace PELVAVIO.WTSClient.Tests
 		}
 
 		/// <summary>
-		/// Forgets the answers and captions of the test before.
+		/// Forgets the answers and captions of the test, and its thread's timer.
 		/// </summary>
 		public static void Reset()
 		{
+			if(s_Timer != null)
+			{
+				s_Timer.Dispose();
+				s_Timer = null;
+			}
 			s_Answers.Clear();
 			Seen.Clear();
 			s_LastAnswered = null;
