@@ -354,7 +354,9 @@ namespace PELVAVIO.WTSClient.Tests
 			{
 				try
 				{
-					test.Standalone(Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory);
+					// LoadData reads dummy_data.xml from the working folder.
+					Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+					test.RunStandalone();
 				}
 				catch(Exception ex)
 				{
@@ -363,7 +365,7 @@ namespace PELVAVIO.WTSClient.Tests
 			}
 		}
 
-		private void Standalone(string workingFolder)
+		private void RunStandalone()
 		{
 			Start();
 			Choose("L1003");
