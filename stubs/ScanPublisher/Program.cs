@@ -13,7 +13,8 @@ namespace PELVAVIO.ScanPublisher
 	{
 		public static int Main(string[] args)
 		{
-			if(args.Length < 1 || (!args[0].EndsWith("PICKCOMPLETE") && args.Length < 2))
+			bool pickComplete = args.Length > 0 && args[0].EndsWith("PICKCOMPLETE");
+			if(args.Length < 1 || (!pickComplete && args.Length < 2))
 			{
 				Console.Error.WriteLine("Usage: ScanPublisher.exe <prefix>.<dock>.<door>.LOAD|UNLOAD <payload.xml>"
 					+ " | <prefix>.<dock>.<door>.PICKCOMPLETE");
@@ -21,7 +22,7 @@ namespace PELVAVIO.ScanPublisher
 			}
 
 			Message message;
-			if(args[0].EndsWith("PICKCOMPLETE"))
+			if(pickComplete)
 			{
 				message = new PickCompleteMessage();
 			}
