@@ -598,8 +598,10 @@ namespace PELVAVIO.WTSClient
 					catch(Exception ex)
 					{
 						CommonMessageBox.Show(ex.Message, "Error Loading Load");
-						// On a subscribe failure this returns before the cursor is reset. The new
-						// load's IDs are already stored, even though the buttons stay disabled.
+						// A subscribe failure drops the subjects already subscribed and the new
+						// load's IDs, and resets the cursor, before it returns.
+						ClearLoadfromDevice();
+						this.Cursor = Cursors.Default;
 						return;
 					}
 
