@@ -34,13 +34,11 @@ namespace PELVAVIO.WTSClient
 			{
 				// The "xml" field is only ever added in the constructors, so every instance has
 				// it; the cast assumes it still holds an XmlDocumentField.
-				XmlDocumentField tmp1 = (XmlDocumentField)(Fields["xml"]);
-				return tmp1.Value;
+				return ((XmlDocumentField)Fields["xml"]).Value;
 			}
 			set
 			{
-				XmlDocumentField tmp1 = (XmlDocumentField)(Fields["xml"]);
-				tmp1.Value = value;
+				((XmlDocumentField)Fields["xml"]).Value = value;
 			}
 		}
 		#endregion
