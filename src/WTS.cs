@@ -62,7 +62,7 @@ namespace PELVAVIO.WTSClient
 		private int m_LocationId = 0;
 		private int m_ActiveLoadId = 0;
 		private string m_ActiveLoadNumber = null;
-		private string m_ActiveDocNumber = null;
+		private string m_ActiveDockNumber = null;
 		private string m_ActiveDoorNumber = null;
 		private int m_MaxLoadContainers = 0;
 		private System.Windows.Forms.Button btnDeleteLoad;
@@ -133,9 +133,9 @@ namespace PELVAVIO.WTSClient
 			// when a load ID is set.
 			if( m_ActiveLoadId > 0)
 			{
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber + "." + m_ActiveDoorNumber + ".LOAD");
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber + "." + m_ActiveDoorNumber + ".UNLOAD");
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber + "." + m_ActiveDoorNumber + ".PICKCOMPLETE");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber + "." + m_ActiveDoorNumber + ".LOAD");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber + "." + m_ActiveDoorNumber + ".UNLOAD");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber + "." + m_ActiveDoorNumber + ".PICKCOMPLETE");
 			}
 			
 			if( disposing )
@@ -585,15 +585,15 @@ namespace PELVAVIO.WTSClient
 
 					m_ActiveLoadId = select.LoadId;
 					m_ActiveLoadNumber = select.LoadNumber;
-					m_ActiveDocNumber = select.DocNumber;
+					m_ActiveDockNumber = select.DockNumber;
 					m_ActiveDoorNumber = select.DoorNumber;
 
 					
 					try
 					{
-						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".LOAD", m_wtsMsgHandler);
-						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".UNLOAD", m_wtsMsgHandler);
-						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".PICKCOMPLETE", m_wtsMsgHandler);
+						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".LOAD", m_wtsMsgHandler);
+						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".UNLOAD", m_wtsMsgHandler);
+						m_TibPubSub.Subscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".PICKCOMPLETE", m_wtsMsgHandler);
 					}
 					catch(Exception ex)
 					{
@@ -648,7 +648,7 @@ namespace PELVAVIO.WTSClient
 			}
 
 			if(CommonMessageBoxQuestion.Show("Are you sure you want to close load for dock: "
-												+ m_ActiveDocNumber + " and door: " + m_ActiveDoorNumber
+												+ m_ActiveDockNumber + " and door: " + m_ActiveDoorNumber
 												+ "?\n\n- ASN will be sent"
 												+ "\n- BOL will be printed"
 												+ "\n- Shipping Manifest will be printed"
@@ -684,7 +684,7 @@ namespace PELVAVIO.WTSClient
 		{
 
 			if(CommonMessageBoxQuestion.Show("Are you sure you want to delete load for dock: "
-				+ m_ActiveDocNumber + " and door: " + m_ActiveDoorNumber
+				+ m_ActiveDockNumber + " and door: " + m_ActiveDoorNumber
 				+ "?"
 				, "Delete Load") == DialogResult.Yes)
 			{
@@ -733,14 +733,14 @@ namespace PELVAVIO.WTSClient
 			if(m_ActiveLoadId > 0)
 			{
 				// Unsubscribe for Messages
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".LOAD");
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".UNLOAD");
-				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDocNumber  + "." + m_ActiveDoorNumber + ".PICKCOMPLETE");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".LOAD");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".UNLOAD");
+				m_TibPubSub.UnSubscribe(m_MessageSubjectPrefix + "." + m_ActiveDockNumber  + "." + m_ActiveDoorNumber + ".PICKCOMPLETE");
 			}
 			m_ActiveLoadId = 0;
 			m_ActiveLoadNumber = null;
 			m_ActiveDoorNumber = null;
-			m_ActiveDocNumber = null;
+			m_ActiveDockNumber = null;
 
 			groupBox1.Enabled = false;
 		}
@@ -954,7 +954,7 @@ namespace PELVAVIO.WTSClient
 			pbLoad.Value = 0;
 
 			lblLoadNumber.Text = m_ActiveLoadNumber;
-			lblDockNumber.Text = m_ActiveDocNumber;
+			lblDockNumber.Text = m_ActiveDockNumber;
 			lblDoorNumber.Text = m_ActiveDoorNumber;
 
 			try

@@ -23,7 +23,7 @@ namespace PELVAVIO.WTSClient.Dialogs
 		private int m_LocationId = 0;
 		private int m_LoadId = 0;
 		private string m_LoadNumber = null;
-		private string m_DocNumber = null;
+		private string m_DockNumber = null;
 		private string m_DoorNumber = null;
 
 		/// <summary>
@@ -63,9 +63,9 @@ namespace PELVAVIO.WTSClient.Dialogs
 		/// <summary>
 		/// Dock of the chosen load.
 		/// </summary>
-		public string DocNumber
+		public string DockNumber
 		{
-			get { return m_DocNumber; }
+			get { return m_DockNumber; }
 		}
 
 		/// <summary>
@@ -194,7 +194,7 @@ namespace PELVAVIO.WTSClient.Dialogs
 			WTSLoad load = (WTSLoad)lvLoads.SelectedItems[0].Tag;
 			m_LoadId = load.WTS_LOAD_ID;
 			m_LoadNumber = load.LOAD_NUMBER;
-			m_DocNumber = load.DOCK_NUMBER;
+			m_DockNumber = load.DOCK_NUMBER;
 			m_DoorNumber = load.DOOR_NUMBER;
 			this.DialogResult = DialogResult.OK;
 		}
