@@ -1133,8 +1133,8 @@ namespace PELVAVIO.WTSClient
 			this.Cursor = Cursors.WaitCursor;
 
 			pbPick.Value = 0;
-			decimal decTotalRows = 0;
-			decimal decPickedRows = 0;
+			decimal decTotalTickets = 0;
+			decimal decPickedTickets = 0;
 			decimal decCalc = 0;
 
 			string strPrevPickTicket = "";
@@ -1150,20 +1150,20 @@ namespace PELVAVIO.WTSClient
 				// than once.
 				if(pt.ID_NUMBER != strPrevPickTicket)
 				{
-					decTotalRows++;
+					decTotalTickets++;
 					if(pt.WTS_PICK_TICKET_STATUS_TYPE_ID == (int)WTSPickTicket.PickTicketStatus.Picked)
 					{
-						decPickedRows++;
+						decPickedTickets++;
 					}
 				}
 				strPrevPickTicket = pt.ID_NUMBER;
 			}
 
 			// With no rows, no division is attempted and the bar stays at 0.
-			if(decTotalRows != 0)
+			if(decTotalTickets != 0)
 			{
 				// For example, 2 picked of 3 tickets gives 66.66, which is shown as 66.
-				decCalc = (decPickedRows / decTotalRows) * 100;
+				decCalc = (decPickedTickets / decTotalTickets) * 100;
 				pbPick.Value = (int)decCalc;
 			}
 
